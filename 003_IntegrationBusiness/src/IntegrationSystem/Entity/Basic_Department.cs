@@ -1,6 +1,5 @@
 using System;
 using MADTL.ORM;
-using MADTL.ORM.Message;
 
 namespace Integration.Business.IntegrationSystem.Entity
 {

@@ -1,5 +1,4 @@
 using MADTL.ORM;
-using MADTL.ORM.Message;
 
 namespace Integration.Business.IntegrationSystem.Entity
 {

@@ -1,0 +1,34 @@
+using System;
+using System.Data;
+using MADTL.UI;
+using MADTL.ORM;
+
+namespace Integration.Business.IntegrationSystem.BLL {
+    /// <summary>
+    /// Wraps the shared object operator for Access_Lines records. Failures are logged and reported as -1 or null,
+    /// and never rethrown.
+    /// </summary>
+    public class Access_LinesBLL {
+        private MADTL.EAL.ObjectOperator _oo = null;
+        /// <summary>
+        /// Initializes a new instance of the <see cref="Access_LinesBLL"/> class.
+        /// </summary>
+        public Access_LinesBLL() {
+            _oo = MADTL.EAL.ObjectOperatorFactory.GetObjectOperator();
+        }
+        /// <summary>
+        /// Gets the data.
+        /// </summary>
+        /// <param name="conditions">The conditions.</param>
+        /// <returns>The rows found; null on failure.</returns>
+        public DataTable GetData(QueryModel conditions) {
+            try {
+                return _oo.GetData(conditions);
+            } catch (Exception ex) {
+                ErrorLog.Write(AppPublicSettings.IntegrationSystemModuleName + "." + AppPublicSettings.AccessLinesBLL + "." + 
+                               AppPublicSettings.GetData, ex);
+                return null;
+            }
+        }
+    }
+}

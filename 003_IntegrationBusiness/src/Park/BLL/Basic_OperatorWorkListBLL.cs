@@ -1,0 +1,48 @@
+using System;
+using System.Data;
+using MADTL.UI;
+using MADTL.ORM;
+
+namespace Integration.Business.Park.BLL {
+    /// <summary>
+    /// Wraps the shared object operator for Basic_OperatorWorkList records. Failures are logged and reported as -1 or null,
+    /// and never rethrown.
+    /// </summary>
+    public class Basic_OperatorWorkListBLL {
+        private MADTL.EAL.ObjectOperator _oo = null;
+        /// <summary>
+        /// Initializes a new instance of the <see cref="Basic_OperatorWorkListBLL"/> class.
+        /// </summary>
+        public Basic_OperatorWorkListBLL() {
+            _oo = MADTL.EAL.ObjectOperatorFactory.GetObjectOperator();
+        }
+        /// <summary>
+        /// Gets the mutil table by sproc.
+        /// </summary>
+        /// <param name="parameter">The parameter.</param>
+        /// <returns>Every result set of the procedure; null on failure.</returns>
+        public TabList GetMutilTableBySproc(ParamsList parameter) {
+            try {
+                return _oo.GetMutilTableBySproc(parameter);
+            } catch (Exception ex) {
+                ErrorLog.Write(AppPublicSettings.ParkModuleName + "." + AppPublicSettings.BasicOperatorWorkListBLL + "." + 
+                               AppPublicSettings.GetMutilTableBySproc, ex);
+                return null;
+            }
+        }
+        /// <summary>
+        /// Gets the data.
+        /// </summary>
+        /// <param name="conditions">The conditions.</param>
+        /// <returns>The rows found; null on failure.</returns>
+        public DataTable GetData(QueryModel conditions) {
+            try {
+                return _oo.GetData(conditions);
+            } catch (Exception ex) {
+                ErrorLog.Write(AppPublicSettings.ParkModuleName + "." + AppPublicSettings.BasicOperatorWorkListBLL + "." + 
+                               AppPublicSettings.GetData, ex);
+                return null;
+            }
+        }
+    }
+}
