@@ -1,5 +1,3 @@
-using EvnoFen.MADTL;
-using EvnoFen.MADTL.Utilities;
 
 namespace Integration.Business.Facade
 {

@@ -1,25 +1,14 @@
 using System.Collections.Generic;
-using EvnoFen.MADTL;
-using EvnoFen.MADTL.Utilities;
 
 
-using Integration.Business.Facade.Entity.IntegrationSystem;
 using Integration.Business.IntegrationSystem.BLL;
 using Integration.Business.Facade.Entity;
-using Integration.Business.Facade.Entity.Time;
 using Integration.Business.Time.BLL;
-using Integration.Business.Facade.Entity.Meeting;
 using Integration.Business.Meeting.BLL;
 using Integration.Business.Meeting;
 using Integration.Business.Patrol;
 using Integration.Business.Patrol.BLL;
-using Integration.Business.Patrol.DAO;
-using Integration.Business.Patrol.Entity;
-using Integration.Business.Facade.Entity.Patrol;
-using Integration.Business.IntegrationSystem.DAO;
 using Integration.Business.Park.BLL;
-using Integration.Business.Tools;
-using Integration.Business.Facade.Entity.Park;
 using Integration.Business.Intrument.BLL;
 using Integration.Business.IntegrationSystem.Entity;
 

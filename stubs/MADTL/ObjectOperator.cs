@@ -170,7 +170,7 @@ namespace MADTL.EAL
         }
 
         /// <summary>
-        /// SELECT fields FROM table WHERE conditions ORDER BY fields direction. Fields are SQL as
+        /// SELECT fields FROM table WHERE conditions ORDER BY each field with the direction. Fields are SQL as
         /// written, values are parameters, Like matches anywhere in the value.
         /// </summary>
         public DataTable GetData(QueryModel conditions)
@@ -198,8 +198,8 @@ namespace MADTL.EAL
             }
             if (!string.IsNullOrEmpty(conditions.OrderField))
             {
-                sql.Append(" ORDER BY ").Append(conditions.OrderField)
-                   .Append(conditions.OrderType == OrderType.Desc ? " DESC" : " ASC");
+                string direction = conditions.OrderType == OrderType.Desc ? " DESC" : " ASC";
+                sql.Append(" ORDER BY ").Append(string.Join(direction + ",", conditions.OrderField.Split(','))).Append(direction);
             }
             cmd.CommandText = sql.ToString();
             return Execute(cmd, c =>

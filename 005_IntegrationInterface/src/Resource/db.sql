@@ -1,0 +1,1 @@
+-- Schema of the integration database (MariaDB dialect); loaded by scripts/start.sh.
