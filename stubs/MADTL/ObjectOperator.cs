@@ -149,7 +149,9 @@ namespace MADTL.EAL
 
         /// <summary>
         /// Runs the procedure with its parameters bound by name and returns every result set in
-        /// order; an empty list when it returns none.
+        /// order; an empty list when it returns none. A parameter of the procedure that the list
+        /// does not hold is NULL, as a SQL Server parameter with a NULL default; one that the
+        /// procedure does not have is left out.
         /// </summary>
         public TabList GetMutilTableBySproc(ParamsList parameter)
         {
@@ -161,6 +163,15 @@ namespace MADTL.EAL
             }
             return Execute(cmd, c =>
             {
+                MySqlCommand call = new MySqlCommand(c.CommandText, c.Connection);
+                call.CommandType = CommandType.StoredProcedure;
+                MySqlCommandBuilder.DeriveParameters(call);
+                foreach (MySqlParameter p in call.Parameters)
+                {
+                    int i = c.Parameters.IndexOf(p.ParameterName);
+                    p.Value = i < 0 ? DBNull.Value : c.Parameters[i].Value;
+                }
+                c = call;
                 DataSet set = new DataSet();
                 new MySqlDataAdapter(c).Fill(set);
                 DataTable[] tables = new DataTable[set.Tables.Count];

@@ -158,6 +158,13 @@ namespace Integration.Tests
             Assert.Equal(DBNull.Value, tables.TableArray[0].Rows[0]["code"]);
             Assert.Equal(42L, Convert.ToInt64(tables.TableArray[1].Rows[0]["twice"]));
 
+            // A parameter the caller leaves out is NULL; one the procedure lacks is ignored.
+            p = new ParamsList("dbo.test_two");
+            p.Add("Num", 1);
+            p.Add("Extra", 5);
+            tables = new Basic_OperatorsDeptRightBLL().GetMutilTableBySproc(p);
+            Assert.Equal(1L, Convert.ToInt64(tables.TableArray[0].Rows[0]["isnull"]));
+
             ParamsList none = new ParamsList("dbo.test_none");
             none.Add("Num", 1);
             Assert.Equal(0, new Basic_OperatorsDeptRightBLL().GetMutilTableBySproc(none).Count);

@@ -1,12 +1,8 @@
 using System;
 using System.Web;
 using System.IO;
-using Integration.Business.Business;
 using System.Drawing;
 using Integration.Business;
-using Integration.Business.Model;
-using Integration.Business.Business.Business;
-using Integration.Business.Security;
 
 namespace Integration.Interface.Business
 {

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="ParkLPRWS.asmx.cs" Class="Integration.Interface.WebService.ParkLPRWS" %>

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="ParkWS.asmx.cs" Class="Integration.Interface.WebService.ParkWS" %>
