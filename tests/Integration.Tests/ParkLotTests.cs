@@ -43,7 +43,7 @@ namespace Integration.Tests
             Assert.Equal("5", areas.SelectSingleNode("//Item/ParkingSpace").InnerText);
             Assert.Equal("T" + Unique, Site.Park("GetCarTypes", "CarTypeID", type).SelectSingleNode("//Item/CarTypeCode").InnerText);
 
-            XmlDocument ins = Lpr("GetTransitInHisRecord", "StartTime", DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"), "EndTime", DateTime.Today.ToString("yyyy-MM-dd"),
+            XmlDocument ins = Lpr("GetTransitInHisRecord", "StartTime", DateTime.Now.AddDays(-1).ToString("s"), "EndTime", DateTime.Now.AddDays(1).ToString("s"),
                 "PersonnelID", 0, "CarNum", car, "CardType", -1, "GateID", gate, "PageIdx", 1, "NumPerPage", 10);
             Assert.Equal("0", Site.ErrCode(ins));
             Assert.Equal("1", ins.SelectSingleNode("//Head/TotalRecord").InnerText);
@@ -69,6 +69,7 @@ namespace Integration.Tests
             Assert.Equal("5.00", Lpr("GetFee", "CarNum", car).SelectSingleNode("//Item/Fee").InnerText);
             Assert.Equal("5.00", Site.Park("GetFee", "CarNo", car, "CarType", type).SelectSingleNode("//Item/Fee").InnerText);
             Assert.Equal(inTime, DateTime.Parse(Lpr("GetInTime", "ChargeType", 1, "No", bar).SelectSingleNode("//Item/InTime").InnerText));
+            Assert.Equal("", Lpr("GetInTime", "ChargeType", 1, "No", "x" + bar).SelectSingleNode("//Item/InTime").InnerText); // unknown: no time
 
             // A bar-code payment must match the fee of its stay (one day and one hour: 23).
             object[] charge = { "ChargeType", 1, "CardNo", "", "BarcodeNo", bar, "CarNum", car, "InTime", inTime.ToString("s"),

@@ -822,9 +822,9 @@ END //
 CREATE PROCEDURE proc_WS_GetInTime(IN ChargeType INT, IN No VARCHAR(30))
 BEGIN
   IF ChargeType = 1 THEN
-    SELECT b.intime AS InTime FROM Park_BarCodes b WHERE b.CardNO = No ORDER BY b.BarCodeID DESC LIMIT 1;
+    SELECT (SELECT b.intime FROM Park_BarCodes b WHERE b.CardNO = No ORDER BY b.BarCodeID DESC LIMIT 1) AS InTime;
   ELSE
-    SELECT cl.intime AS InTime FROM Basic_Cards c JOIN Park_CardList cl ON cl.PersonnelID = c.PersonnelID WHERE c.CardNO = No;
+    SELECT (SELECT cl.intime FROM Basic_Cards c JOIN Park_CardList cl ON cl.PersonnelID = c.PersonnelID WHERE c.CardNO = No LIMIT 1) AS InTime;
   END IF;
 END //
 
