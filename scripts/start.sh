@@ -102,4 +102,4 @@ for i in $(seq 1 120); do site_up 2>/dev/null && break; sleep 0.5; done
 site_up 2>/dev/null || { echo "The site did not answer, see $RUN/fastcgi.log and $RUN/nginx-error.log" >&2; exit 1; }
 
 # (e)
-echo "Site: http://127.0.0.1:8080/  (e.g. http://127.0.0.1:8080/WebService/AccessWS.asmx)"
+echo "Site: http://127.0.0.1:8080/  (e.g. http://127.0.0.1:8080/WebService/ParkWS.asmx)"
